@@ -26,49 +26,49 @@ namespace SmartLib
             {
                 using (Transaction acTrans = acDb.TransactionManager.StartTransaction())
                 {
-                    DBDictionary acLyDict = (DBDictionary)acTrans.GetObject(acDb.NamedObjectsDictionaryId, OpenMode.ForRead);
+                    DBDictionary acNamedObjDict = (DBDictionary)acTrans.GetObject(acDb.NamedObjectsDictionaryId, OpenMode.ForRead);
 
                     // 深入 SmartUtils (su) 主字典
                     DBDictionary smartUtilsDict;
-                    if (acLyDict.Contains(Suvar.SUDIC))
+                    if (acNamedObjDict.Contains(Suvar.SUDIC))
                     {
-                        smartUtilsDict = (DBDictionary)acTrans.GetObject(acLyDict.GetAt(Suvar.SUDIC), OpenMode.ForRead);
+                        smartUtilsDict = (DBDictionary)acTrans.GetObject(acNamedObjDict.GetAt(Suvar.SUDIC), OpenMode.ForRead);
                     }
                     else
                     {
                         smartUtilsDict = new DBDictionary();
-                        acLyDict.UpgradeOpen();
-                        acLyDict.SetAt(Suvar.SUDIC, smartUtilsDict);
+                        acNamedObjDict.UpgradeOpen();
+                        acNamedObjDict.SetAt(Suvar.SUDIC, smartUtilsDict);
                         acTrans.AddNewlyCreatedDBObject(smartUtilsDict, true);
                     }
 
-                    // 深入 subDictionaryName 子字典
-                    DBDictionary subDictionaryName;
+                    // 深入 subDict 子字典
+                    DBDictionary subDict;
                     if (smartUtilsDict.Contains(dicName))
                     {
-                        subDictionaryName = (DBDictionary)acTrans.GetObject(smartUtilsDict.GetAt(dicName), OpenMode.ForRead);
+                        subDict = (DBDictionary)acTrans.GetObject(smartUtilsDict.GetAt(dicName), OpenMode.ForRead);
                     }
                     else
                     {
-                        subDictionaryName = new DBDictionary();
+                        subDict = new DBDictionary();
                         smartUtilsDict.UpgradeOpen();
-                        smartUtilsDict.SetAt(dicName, subDictionaryName);
-                        acTrans.AddNewlyCreatedDBObject(subDictionaryName, true);
+                        smartUtilsDict.SetAt(dicName, subDict);
+                        acTrans.AddNewlyCreatedDBObject(subDict, true);
                     }
 
                     // 深入 xrecordData 資料
                     Xrecord xrecordData;
-                    if (subDictionaryName.Contains(xrecName))
+                    if (subDict.Contains(xrecName))
                     {
-                        xrecordData = (Xrecord)acTrans.GetObject(subDictionaryName.GetAt(xrecName), OpenMode.ForWrite);
+                        xrecordData = (Xrecord)acTrans.GetObject(subDict.GetAt(xrecName), OpenMode.ForWrite);
                     }
                     else
                     {
                         xrecordData = new Xrecord();
 
-                        if (!subDictionaryName.IsWriteEnabled)
-                            acTrans.GetObject(subDictionaryName.ObjectId, OpenMode.ForWrite);
-                        subDictionaryName.SetAt(xrecName, xrecordData);
+                        if (!subDict.IsWriteEnabled)
+                            acTrans.GetObject(subDict.ObjectId, OpenMode.ForWrite);
+                        subDict.SetAt(xrecName, xrecordData);
                         acTrans.AddNewlyCreatedDBObject(xrecordData, true);
                     }
 
@@ -109,27 +109,27 @@ namespace SmartLib
                     acEd.WriteMessage("\nNo " + subSuName + " ");
                     return null;
                 }
-                DBDictionary subDictionaryName = (DBDictionary)acTrans.GetObject(suDict.GetAt(subSuName), OpenMode.ForRead);
+                DBDictionary subDict = (DBDictionary)acTrans.GetObject(suDict.GetAt(subSuName), OpenMode.ForRead);
 
                 // ===== 深入 xrecordName 資料 =====
 
                 // 取出 subDict 子字典中所有項目名稱
                 if (xrecName == "*")
                 {
-                    var dataBuffer1 = new ResultBuffer();
-                    foreach (DBDictionaryEntry entry in subDictionaryName)
+                    var nameBuffer = new ResultBuffer();
+                    foreach (DBDictionaryEntry entry in subDict)
                     {
-                        dataBuffer1.Add(new TypedValue((int)LispDataType.Text, entry.Key));
+                        nameBuffer.Add(new TypedValue((int)LispDataType.Text, entry.Key));
                     }
-                    return dataBuffer1;
+                    return nameBuffer;
                 }
 
-                if (!subDictionaryName.Contains(xrecName))
+                if (!subDict.Contains(xrecName))
                 {
                     acEd.WriteMessage("\nNo " + xrecName + " ");
                     return null;
                 }
-                Xrecord xrecordData = (Xrecord)acTrans.GetObject(subDictionaryName.GetAt(xrecName), OpenMode.ForRead);
+                Xrecord xrecordData = (Xrecord)acTrans.GetObject(subDict.GetAt(xrecName), OpenMode.ForRead);
 
                 // ===== 返回結果 =====
 
@@ -140,10 +140,10 @@ namespace SmartLib
         // Su.Csv 格式的結果轉成字典再返回....
         public static Dictionary<string, string> ToProfset(string styleName, int varGroup)    // (0,1)=(XS,User1)
         {
-            ResultBuffer distBuf = SmartLib.XrecordStore.Get("profset", styleName);
-            if (distBuf == null) return null;
-            TypedValue[] distTVs = distBuf.AsArray();
-            string dataString = distTVs[varGroup].Value.ToString();
+            ResultBuffer styleBuf = SmartLib.XrecordStore.Get("profset", styleName);
+            if (styleBuf == null) return null;
+            TypedValue[] styleTVs = styleBuf.AsArray();
+            string dataString = styleTVs[varGroup].Value.ToString();
             string[] elementParts = Su.CsvToArray(dataString);
             Dictionary<string, string> oDict = new Dictionary<string, string>();
             foreach (string element in elementParts)
