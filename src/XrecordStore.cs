@@ -140,7 +140,7 @@ namespace SmartLib
         // Su.Csv 格式的結果轉成字典再返回....
         public static Dictionary<string, string> ToProfset(string styleName, int varGroup)    // (0,1)=(XS,User1)
         {
-            ResultBuffer styleBuf = SmartLib.XrecordStore.Get("profset", styleName);
+            ResultBuffer styleBuf = Get("profset", styleName);
             if (styleBuf == null) return null;
             TypedValue[] styleTVs = styleBuf.AsArray();
             string dataString = styleTVs[varGroup].Value.ToString();
